@@ -107,7 +107,6 @@ namespace UnityEngine {
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
-		public Component GetComponent (Type type) => gameObject.components.FirstOrDefault (type.IsInstanceOfType);
 	}
 
 	// In 2D: one angle about z.

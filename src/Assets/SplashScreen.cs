@@ -8,10 +8,9 @@ public class SplashScreen : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 	
-		float a = 0;
-		var tempColor = ((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color;
-		tempColor.a = a;
-		((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color = tempColor;
+		var tempColor = GetComponent<SpriteRenderer> ().color;
+		tempColor.a = 0;
+		GetComponent<SpriteRenderer> ().color = tempColor;
 		StartCoroutine (Splash ());
 	}
 	
@@ -23,18 +22,18 @@ public class SplashScreen : MonoBehaviour {
 	public IEnumerator Splash (){
 	yield return new WaitForSeconds (0.5f);
 
-		while (((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color.a < 1) {
-			var tempColor = ((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color;
-			tempColor.a = ((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color.a + 0.02f;
-			((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color = tempColor;
+		while (GetComponent<SpriteRenderer> ().color.a < 1) {
+			var tempColor = GetComponent<SpriteRenderer> ().color;
+			tempColor.a = GetComponent<SpriteRenderer> ().color.a + 0.02f;
+			GetComponent<SpriteRenderer> ().color = tempColor;
 			
 			yield return null;
 		}
 		yield return new WaitForSeconds (2f);
-		while (((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color.a > 0) {
-			var tempColor = ((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color;
-			tempColor.a = ((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color.a - 0.02f;
-			((SpriteRenderer)GetComponent (typeof(SpriteRenderer))).color = tempColor;
+		while (GetComponent<SpriteRenderer> ().color.a > 0) {
+			var tempColor = GetComponent<SpriteRenderer> ().color;
+			tempColor.a = GetComponent<SpriteRenderer> ().color.a - 0.02f;
+			GetComponent<SpriteRenderer> ().color = tempColor;
 			yield return null;
 		}
 	Application.LoadLevel("Game");
