@@ -26,8 +26,7 @@ public class Controller : MonoBehaviour {
 	public int plays = 1;
 
 	void Awake(){
-		bool previoussave = true;
-		if (PlayerPrefs.HasKey("previoussave") == previoussave)
+		if (PlayerPrefs.HasKey("previoussave"))
 			{
 			print("Previous save found");
 			level = PlayerPrefs.GetInt("level");
@@ -85,8 +84,7 @@ public class Controller : MonoBehaviour {
 	}
 
 	public void OnTriggerExit2D(Collider2D other){
-		bool win = true;
-		if (other.tag == "Dot" && playing && winSpot == win) {
+		if (other.tag == "Dot" && playing && winSpot) {
 			cantTouch = true;
 			StartCoroutine (Cooldown ());
 			StartCoroutine (Lose ());
